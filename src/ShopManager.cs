@@ -79,16 +79,17 @@ public class ShopManager : MonoBehaviour
             GameManager.instance.Money -= Cost[index];
             GameManager.instance.arrowDamage++;
         }
+        else 
+        {
+            Debug.Log("can't");
+            return;
+        }
         // Once the last price is reached, the decrement and the increment below cancel, so index
         // stays on the last entry.
         if(Cost[index] >= Cost[Cost.Length-1])
         {
             Cost[index] = Cost[Cost.Length - 1];
             index--;
-        }
-        else 
-        {
-            Debug.Log("can't");
         }
         index++;
     }
