@@ -9,7 +9,7 @@ namespace UnityEngine
     // The host's side: the start registers the scene builders, holds keys and steps frames.
     public static class Engine
     {
-        public const float FrameTime = 0.02f;
+        internal const float FrameTime = 0.02f;
         public static Action[] Scenes = { };
         public static readonly HashSet<KeyCode> Held = new();
         internal static readonly List<GameObject> objects = new();
