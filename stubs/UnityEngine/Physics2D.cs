@@ -48,15 +48,15 @@ namespace UnityEngine
                 body.position = (body.target ?? body.position) + body.velocity * Time.deltaTime;
                 body.target = null;
             }
-            var colliders = live.SelectMany(g => g.comps.OfType<Collider2D>()).ToList();
+            var colliders = live.SelectMany(g => g.comps.OfType<Collider2D>())
+                .Select(c => (collider: c, at: (Vector2)c.transform.position, body: c.GetComponent<Rigidbody2D>() != null)).ToList();
             var touching = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     var (a, b) = (colliders[i], colliders[j]);
-                    if ((a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null)
-                        && Vector2.Distance(a.transform.position, b.transform.position) < a.radius + b.radius)
-                        touching.Add((a, b));
+                    if ((a.body || b.body) && Vector2.Distance(a.at, b.at) < a.collider.radius + b.collider.radius)
+                        touching.Add((a.collider, b.collider));
                 }
             foreach (var (a, b) in touching.Where(p => !contacts.Contains(p)).ToList())
             {
