@@ -121,7 +121,7 @@ public static class Scenes
         quest.mission3 = Tmp("Mission3", missions, "Defeat the boss");
         quest.unCompleteMiss = new Color(1, 1, 1);
         quest.complteMiss = new Color(0, 1, 0);
-        quest.killMiss = 3;
+        quest.killMiss = 6;
 
         var shop = ui.shopManager = Make("Shop", canvas.transform).AddComponent<ShopManager>();
         shop.healthText = Tmp("Health", shop.gameObject);

@@ -11,9 +11,12 @@ public class Arrow : MonoBehaviour
 
     private void Awake()
     {
-        // Resets the shared damage to 5 whenever any arrow is created, including when the pool
-        // fills.
-        GameManager.instance.arrowDamage = 5;
+        // The first arrow sets the starting damage; arrows made later, when the pool runs dry,
+        // keep the damage bought in the shop.
+        if (GameManager.instance.arrowDamage == 0)
+        {
+            GameManager.instance.arrowDamage = 5;
+        }
     }
 
     void Update()

@@ -19,8 +19,7 @@ public class GameManager : MonoBehaviour
     public Transform Player { get => player; }
 
     /// <summary>
-    /// Set to 5 by every Arrow.Awake, so pooled arrows keep resetting any damage bought in the
-    /// shop.
+    /// Set to 5 by the first Arrow.Awake; the shop raises it.
     /// </summary>
     public int arrowDamage { get; set; }
     void Update()

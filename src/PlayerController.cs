@@ -94,9 +94,8 @@ public class PlayerController : MonoBehaviour
     {
         if (canMove)
         {
-            // move is not normalized here, so diagonal movement is faster than moveDir would
-            // allow.
-            rb.MovePosition(rb.position + move * speed * Time.deltaTime);
+            // Clamped to length 1 as moveDir is, so diagonal movement is no faster.
+            rb.MovePosition(rb.position + Vector2.ClampMagnitude(move, 1) * speed * Time.deltaTime);
         }
     }
 

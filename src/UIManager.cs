@@ -30,9 +30,10 @@ public class UIManager : MonoBehaviour
     {
         ShowMoney();
 
-        if (Input.GetKeyDown(KeyCode.I))
+        if (Input.GetKeyDown(KeyCode.I) && (Time.timeScale > 0 || shopManager.gameObject.activeSelf))
         {
-            // Opening the shop freezes time; closing it resumes.
+            // Opening the shop freezes time; closing it resumes. It opens only while time runs, so
+            // the game-over, win and loading screens keep time stopped.
             shopManager.gameObject.SetActive(!shopManager.gameObject.activeSelf);
             if (shopManager.gameObject.activeSelf)
             {
@@ -65,11 +66,12 @@ public class UIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Also subscribed to rockTrigger, but it only acts when E is down in that same frame.
+    /// Also subscribed to rockTrigger. E acts only while the rock's prompt shows and time runs, so
+    /// not in the shop, on the game-over or win screen, or while loading.
     /// </summary>
     void CheckTrigger()
     {
-        if (Input.GetKeyDown(KeyCode.E))
+        if (Input.GetKeyDown(KeyCode.E) && Time.timeScale > 0 && FindObjectOfType<RockTrigger>().showMessage.activeSelf)
         {
             Loading();
             StartCoroutine(ChangeLevel(Level[0]));

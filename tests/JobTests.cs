@@ -88,7 +88,7 @@ public class JobTests : Play
         Do("- 50", "D 1");
         for (int i = 0; i < 4; i++) Do("Space 1", "- 50");
         Assert.False(enemy.gameObject.activeInHierarchy);
-        Assert.Equal("Kill 1/3 Enemy", Find<Quest>().mission1.text);
+        Assert.Equal("Kill 1/6 Enemy", Find<Quest>().mission1.text);
         var coins = Scenes.Shown<Coin>().ToList();
         Assert.InRange(coins.Count, 1, 4);
         Assert.All(coins, c => Assert.InRange(Vector2.Distance(c.transform.position, enemy.transform.position), 0, 1.07f));
@@ -152,6 +152,8 @@ public class JobTests : Play
         Assert.Equal((6, "20", 90), (game.arrowDamage, shop.damageCostText.text, game.Money));
         Do("click BuyDamage", "click BuyDamage", "click BuyDamage");
         Assert.Equal((9, "30", 10), (game.arrowDamage, shop.damageCostText.text, game.Money));
+        for (int i = 0; i < 11; i++) ObjectPool.instance.GetPoolObj(ObjType.Arrow);
+        Assert.Equal(9, game.arrowDamage);
         game.Money = 50;
         Do("click BuyHealth");
         Assert.Equal(50, game.Money);
@@ -179,8 +181,9 @@ public class JobTests : Play
         Do("S 40");
         Assert.True(quest.mission2.color == quest.complteMiss && message.activeSelf);
         Assert.Equal(100, game.Gem);
-        Do("W 20");
+        Do("E 1", "- 251");
         Assert.False(message.activeSelf);
+        Assert.Equal("Kill 3/6 Enemy", quest.mission1.text);
         foreach (var point in new[] { "Point0", "Point1", "Point2" }) ((Idamageable)EnemyAt(point)).Damage(20);
         Do("- 2");
         Assert.True(quest.mission1.color == quest.complteMiss && ui.LoadingScreen.activeSelf);
@@ -195,10 +198,12 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void ELoadsTheLevelTwoAreaAfterFiveSeconds()
+    public void EAtTheRockLoadsTheLevelTwoAreaAfterFiveSeconds()
     {
         Load(1);
         var (ui, game, music) = (Find<UIManager>(), GameManager.instance, AudioManager.instance.musicSource);
+        Do("E 1", "S 40", "I 1", "E 1", "I 1");
+        Assert.False(ui.LoadingScreen.activeSelf);
         Do("E 1");
         Assert.True(ui.LoadingScreen.activeSelf && !music.isPlaying);
         Assert.Equal(0, Time.timeScale);
