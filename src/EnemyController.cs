@@ -40,7 +40,6 @@ public class EnemyController : MonoBehaviour, Idamageable
     }
     void Start()
     {
-        GetComponent<Arrow>();
         target = GameManager.instance.Player;
         rb = GetComponent<Rigidbody2D>();
         anim = GetComponent<Animator>();

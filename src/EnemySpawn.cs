@@ -12,7 +12,6 @@ public class EnemySpawn : MonoBehaviour
 
     void Start()
     {
-        EnemyController enmeyCtrl = GetComponent<EnemyController>();
         for (int i = 0; i < enemySpawnPos.Count; i++)
         {
             Instantiate(enemyPref, enemySpawnPos[i]);
