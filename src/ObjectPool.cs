@@ -45,8 +45,7 @@ public class ObjectPool : MonoBehaviour
     {
         for(int i = 0; i < info.amount; i++)
         {
-            GameObject tmp = null;
-            tmp = Instantiate(info.objPref, info.container.transform);
+            GameObject tmp = Instantiate(info.objPref, info.container.transform);
             tmp.gameObject.SetActive(false);
             info.pool.Add(tmp);
         }

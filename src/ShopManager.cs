@@ -31,7 +31,7 @@ public class ShopManager : MonoBehaviour
         damageText.text = GameManager.instance.arrowDamage.ToString();
         heartText.text = GameManager.instance.maxHealth.ToString();
         healthCost.text = "50";
-        damageCostText.text = "" + Cost[index].ToString();
+        damageCostText.text = Cost[index].ToString();
         heartCostText.text = "100";
     }
     /// <summary>
