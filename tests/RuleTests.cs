@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The rules that the jobs rest on, where no job's test reaches them.
+// The rules that the game rests on, where no test in GameTests reaches them.
 public class RuleTests : Play
 {
     [Fact]

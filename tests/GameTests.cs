@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// One test for each job of the game, played in the scenes that example/ builds.
-public class JobTests : Play
+// One test for each thing the game does, played in the scenes that example/ builds.
+public class GameTests : Play
 {
     static Transform Player => GameManager.instance.Player;
     static int Heard(string clip) => AudioManager.instance.sfxSource.played.Count(c => c.name == clip);
